@@ -1,0 +1,50 @@
+using UnityEngine;
+
+public class Menu : MonoBehaviour {
+
+	/// <summary>
+	/// Each of these loads a scene by name, so the names must match the build settings.
+	/// </summary>
+	public void StartGame()
+	{
+		// Load Game Scene
+		Application.LoadLevel("Game");
+	}
+	/// <summary>
+	/// GetKeyDown is read in FixedUpdate, so a press can be missed or seen twice depending on
+	/// physics steps.
+	/// </summary>
+	void FixedUpdate()
+	{
+		//Exit application if escape key is pressed
+		if(Input.GetKeyDown (KeyCode.Escape))
+		{
+			Application.Quit();
+		}
+	}
+	//Load Mode Scene
+	public void Modes()
+	{
+		Application.LoadLevel ("Modes");
+	}
+	//Load FreeMode Scene
+	public void FreeMode()
+	{
+		Application.LoadLevel ("FreeMode");
+	}
+	//Load Menu Scene
+	public void ToMenu()
+	{
+		Application.LoadLevel ("Menu");
+	}
+	//Load Shop Scene
+	public void Shop()
+	{
+		Application.LoadLevel ("Shop");
+	}
+	//Load Settings Scene
+	public void Settings()
+	{
+		Application.LoadLevel ("Settings");
+	}
+}
