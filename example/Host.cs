@@ -1,4 +1,4 @@
-// The start: it does the host's part that the engine plays for the game. It registers the scenes, loads
+// The start does the host's part, which Unity's player does for the game: it registers the scenes, loads
 // scene 0 and plays the commands that it reads from standard input, one a line; at the end of input, or
 // when the game quits, it writes PlayerPrefs back to PlayerPrefs.txt.
 using System;
