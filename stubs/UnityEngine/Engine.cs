@@ -94,8 +94,13 @@ namespace UnityEngine {
 				Send(m, name, args);
 		}
 
+		/// <summary>The script's method of that name, private ones too, as the engine finds its messages.</summary>
+		internal static MethodInfo Method(MonoBehaviour m, string name) {
+			return m.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+		}
+
 		static void Send(MonoBehaviour m, string name, params object[] args) {
-			MethodInfo method = m.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+			MethodInfo method = Method(m, name);
 			if (method == null || !m.gameObject.activeSelf)
 				return;
 			try {

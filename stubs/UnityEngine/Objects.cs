@@ -4,7 +4,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 
 namespace UnityEngine {
 
@@ -93,8 +92,7 @@ namespace UnityEngine {
 		}
 
 		public void StartCoroutine(string methodName) {
-			MethodInfo method = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-			Engine.Run(this, methodName, (IEnumerator)method.Invoke(this, null));
+			Engine.Run(this, methodName, (IEnumerator)Engine.Method(this, methodName).Invoke(this, null));
 		}
 
 		/// <summary>Stops the coroutines started under that name on this script, the one running included.</summary>
