@@ -11,10 +11,9 @@ public class Menu : MonoBehaviour {
 		Application.LoadLevel("Game");
 	}
 	/// <summary>
-	/// GetKeyDown is read in FixedUpdate, so a press can be missed or seen twice depending on
-	/// physics steps.
+	/// GetKeyDown is read in Update, once each frame, so no press is missed or seen twice.
 	/// </summary>
-	void FixedUpdate()
+	void Update()
 	{
 		//Exit application if escape key is pressed
 		if(Input.GetKeyDown (KeyCode.Escape))

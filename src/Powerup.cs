@@ -61,8 +61,10 @@ public class Powerup : MonoBehaviour {
 		// flag is on.
 		player.GetComponent<Rigidbody2D> ().gravityScale = 0;
 		yield return new WaitForSeconds (PowerupTime);
-		// Activate the default gravity after x seconds
-		player.GetComponent<Rigidbody2D> ().gravityScale = 1;
+		// Activate the default gravity after x seconds, unless the player stands still on a wall
+		if (player.GetComponent<Rigidbody2D> ().velocity.magnitude > 0) {
+			player.GetComponent<Rigidbody2D> ().gravityScale = 1;
+		}
 		// Disable the Particle effects
 		ZG.SetActive (false);
 		// Destroy the whole prefab after its work is done

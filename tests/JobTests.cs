@@ -210,13 +210,22 @@ public class JobTests {
 		Assert.NotNull(GameObject.Find("SB"));
 		Assert.False(zeroG.GetComponent<SpriteRenderer>().enabled || zeroG.GetComponent<BoxCollider2D>().enabled);
 		Assert.DoesNotContain(doubleJump, Engine.objects);
-		Play("wait 250");
-		Assert.Equal(1, Body.gravityScale);
+		Play("wait 20");
+		Vector3 landed = At("Character");
+		Play("wait 230");
+		Assert.Equal(0, Body.gravityScale);
+		Assert.Equal(landed, At("Character"));
 		Assert.Equal(1000, Player.joltSpeed, 3);
 		Assert.Null(GameObject.Find("ZG"));
 		Assert.Null(GameObject.Find("SB"));
 		Assert.DoesNotContain(zeroG, Engine.objects);
 		Assert.DoesNotContain(boost, Engine.objects);
+		Play("click 100 160");
+		Spawn(1).GetComponent<Powerup>().PowerupTime = 0.1f;
+		Play("wait 1");
+		Assert.Equal(0, Body.gravityScale);
+		Play("wait 5");
+		Assert.Equal(1, Body.gravityScale);
 	}
 
 	[Fact]

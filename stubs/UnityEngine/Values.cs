@@ -44,6 +44,8 @@ namespace UnityEngine {
 			this.y = y;
 		}
 
+		public float magnitude => (float)Math.Sqrt(x * x + y * y);
+
 		public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
 	}
 
