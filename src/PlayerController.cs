@@ -89,8 +89,6 @@ public class PlayerController : MonoBehaviour {
 		if (FreeMode) {
 			// Current Camera position
 			Vector3 curPosition = Camera.main.transform.position;
-			//Set the right movespeed
-			float moveSpeed = camMoveSpeed * Time.deltaTime;
 			//Move the camera from the current position to the endpositon
 			Camera.main.transform.position = Vector3.Lerp(curPosition,endPosition,camMoveSpeed);
 		}
