@@ -1,4 +1,4 @@
-// One test a job of ../shared/jobs.md, then the rules they rest on: each runs the scripts through the
+// One test for each thing the game does, then the rules they rest on: each runs the scripts through the
 // start's scenes and commands, as the start joins them.
 using System;
 using System.Collections.Generic;
